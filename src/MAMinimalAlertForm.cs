@@ -1,0 +1,78 @@
+using Metro_Alert.Properties;
+using Metro_Alert.Util;
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Metro_Alert
+{
+    public partial class MAMinimalAlertForm : Form
+    {
+        /// <summary>
+        /// A borderless, always-on-top popup that tells the user about new alerts without taking
+        /// focus away from the window in use.
+        /// </summary>
+        private MAMessagesForm parent;
+
+        public MAMinimalAlertForm(MAMessagesForm _parent)
+        {
+            InitializeComponent();
+
+            parent = _parent;
+            // Setting the owner keeps the popup above its parent. ScreenSize also depends on it,
+            // so the owner must be set before the position is worked out below.
+            this.Owner = _parent;
+
+            this.TopMost = true;
+
+            if (MetroAlert.IsWeldelio)
+            {
+                this.panelProgramImage.BackgroundImage = Resources.MetroAlert_Logo;
+                this.BackColor = ColorTranslator.FromHtml("#0061AA");
+                this.labelOrganizationName.Text = "";
+            }
+            else
+            {
+                this.panelProgramImage.BackgroundImage = Resources.MetroAlert_Logo_metro;
+                this.BackColor = ColorTranslator.FromHtml("#ED2024");
+
+                var client = MetroAlert.ClientForInternalName(Settings.Default.program);
+                this.labelOrganizationName.Text = string.Format("{0}", client.OrganizationName);
+            }
+            
+            // The popup is centred horizontally in the parent's working area and sits 32 px above
+            // its bottom edge. For example, a working area 1920 wide at X 0 and a 527 px wide form
+            // give x = 696. The y value leaves out WorkingArea.Y, so on a monitor whose working
+            // area does not start at 0 the offset is measured from the top of the virtual screen.
+            int x = (int)(((double)ScreenSize().Width - (double)Size.Width) / 2) + ScreenSize().X;
+            int y = (int)ScreenSize().Height - Size.Height - 32;
+
+            this.StartPosition = FormStartPosition.Manual;
+            this.Location = new Point(x, y);
+        }
+
+        private Rectangle ScreenSize()
+        {
+            var screen = Screen.FromControl(this.Owner);
+            return screen.WorkingArea;
+        }
+
+        protected override bool ShowWithoutActivation
+        {
+            // windows should not be activated
+            get
+            {
+                return true;
+            }
+        }
+
+        private void buttonViewMessages_Click_1(object sender, EventArgs e)
+        {
+            parent.Show();
+            // The parent is restored from minimized as well as shown, so it comes back at normal
+            // size.
+            parent.WindowState = FormWindowState.Normal;
+            this.Close();
+        }
+    }
+}
