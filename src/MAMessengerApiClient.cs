@@ -1,5 +1,6 @@
 using Metro_Alert.Util;
 using RestSharp;
+using RestSharp.Authenticators;
 using System;
 using System.Collections;
 using System.Net;

@@ -42,10 +42,10 @@ namespace Metro_Alert
             
             // The popup is centred horizontally in the parent's working area and sits 32 px above
             // its bottom edge. For example, a working area 1920 wide at X 0 and a 527 px wide form
-            // give x = 696. The y value leaves out WorkingArea.Y, so on a monitor whose working
-            // area does not start at 0 the offset is measured from the top of the virtual screen.
+            // give x = 696. Both are measured from the working area's own edges, so the popup also
+            // lands right on a monitor whose working area does not start at 0.
             int x = (int)(((double)ScreenSize().Width - (double)Size.Width) / 2) + ScreenSize().X;
-            int y = (int)ScreenSize().Height - Size.Height - 32;
+            int y = (int)ScreenSize().Height - Size.Height - 32 + ScreenSize().Y;
 
             this.StartPosition = FormStartPosition.Manual;
             this.Location = new Point(x, y);

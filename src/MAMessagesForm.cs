@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace Metro_Alert
+{
+    public partial class MAMessagesForm : Form
+    {
+        public MAMessagesForm()
+        {
+            InitializeComponent();
+        }
+    }
+}
