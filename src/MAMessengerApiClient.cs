@@ -14,9 +14,9 @@ namespace Metro_Alert
     /// </summary>
     class MAMessengerApiClient
     {
-        static string API_ADDRESS = "https://messenger-api.example";
+        static string API_ADDRESS { get { return Properties.Settings.Default.ApiAddress; } }
 
-        static string WELDELIO_API_ADDRESS = "https://transport-center.example";
+        static string WELDELIO_API_ADDRESS { get { return Properties.Settings.Default.WeldelioApiAddress; } }
 
         /// <summary>
         /// A new client is built per call, so changes to MetroAlert.IsWeldelio, UserProgram or the

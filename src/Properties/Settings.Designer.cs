@@ -88,5 +88,35 @@ namespace Metro_Alert.Properties
                 this["ProxyPort"] = value;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://messenger-api.example")]
+        public string ApiAddress
+        {
+            get
+            {
+                return ((string)(this["ApiAddress"]));
+            }
+            set
+            {
+                this["ApiAddress"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://transport-center.example")]
+        public string WeldelioApiAddress
+        {
+            get
+            {
+                return ((string)(this["WeldelioApiAddress"]));
+            }
+            set
+            {
+                this["WeldelioApiAddress"] = value;
+            }
+        }
     }
 }
