@@ -14,7 +14,7 @@ namespace Metro_Alert.Properties
             }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("metro")]
         public string program
@@ -23,13 +23,9 @@ namespace Metro_Alert.Properties
             {
                 return ((string)(this["program"]));
             }
-            set
-            {
-                this["program"] = value;
-            }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool IsWeldelio
@@ -38,13 +34,9 @@ namespace Metro_Alert.Properties
             {
                 return ((bool)(this["IsWeldelio"]));
             }
-            set
-            {
-                this["IsWeldelio"] = value;
-            }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool UseProxy
@@ -53,13 +45,9 @@ namespace Metro_Alert.Properties
             {
                 return ((bool)(this["UseProxy"]));
             }
-            set
-            {
-                this["UseProxy"] = value;
-            }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ProxyDomain
@@ -68,13 +56,9 @@ namespace Metro_Alert.Properties
             {
                 return ((string)(this["ProxyDomain"]));
             }
-            set
-            {
-                this["ProxyDomain"] = value;
-            }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int ProxyPort
@@ -83,13 +67,9 @@ namespace Metro_Alert.Properties
             {
                 return ((int)(this["ProxyPort"]));
             }
-            set
-            {
-                this["ProxyPort"] = value;
-            }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("https://messenger-api.example")]
         public string ApiAddress
@@ -98,13 +78,9 @@ namespace Metro_Alert.Properties
             {
                 return ((string)(this["ApiAddress"]));
             }
-            set
-            {
-                this["ApiAddress"] = value;
-            }
         }
 
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("https://transport-center.example")]
         public string WeldelioApiAddress
@@ -112,10 +88,6 @@ namespace Metro_Alert.Properties
             get
             {
                 return ((string)(this["WeldelioApiAddress"]));
-            }
-            set
-            {
-                this["WeldelioApiAddress"] = value;
             }
         }
     }

@@ -112,21 +112,29 @@ namespace MessengerServer
                     return;
                 }
 
-                Reply reply;
                 try
                 {
-                    reply = Route(context.Request);
-                }
-                catch (Exception ex)
-                {
-                    reply = new Reply(500, new Row { { "error", ex.Message } });
-                }
+                    Reply reply;
+                    try
+                    {
+                        reply = Route(context.Request);
+                    }
+                    catch (Exception ex)
+                    {
+                        reply = new Reply(500, new Row { { "error", ex.Message } });
+                    }
 
-                byte[] body = Encoding.UTF8.GetBytes(SimpleJson.SerializeObject(reply.Body));
-                context.Response.StatusCode = reply.Status;
-                context.Response.ContentType = "application/json";
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
+                    byte[] body = Encoding.UTF8.GetBytes(SimpleJson.SerializeObject(reply.Body));
+                    context.Response.StatusCode = reply.Status;
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // The caller has gone, or the listener has answered it already (a POST without a
+                    // length gets 411).
+                }
             }
         }
 

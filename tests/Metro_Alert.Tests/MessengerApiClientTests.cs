@@ -26,14 +26,14 @@ namespace Metro_Alert.Tests
             return StandIn.Wait(done => MAMessengerApiClient.CreateUser(info, () => done("created"), () => done("exists"), () => done("failure")));
         }
 
-        private static int NewUser()
+        internal static int NewUser()
         {
             string mail = Guid.NewGuid() + "@example.org";
             SignUp(mail, "pw");
             return int.Parse((string)StandIn.Wait(done => MAMessengerApiClient.Login(mail, "pw", (id, local) => done(id), () => done(null))));
         }
 
-        private static string StartThread(int userId, string message)
+        internal static string StartThread(int userId, string message)
         {
             MetroAlert.UserId = userId;
             Hashtable thread = (Hashtable)StandIn.Wait(done => MAMessengerApiClient.StartThread(message, t => done(t), () => done(null)));
@@ -63,7 +63,7 @@ namespace Metro_Alert.Tests
             Assert.Equal("created", SignUp(mail, "pw"));
             Assert.Equal("exists", SignUp(mail, "other"));
 
-            Settings.Default.ApiAddress = "http://127.0.0.1:" + StandIn.FreePort();
+            Settings.Default["ApiAddress"] = "http://127.0.0.1:" + StandIn.FreePort();
             Assert.Equal("failure", SignUp(Guid.NewGuid() + "@example.org", "pw"));
         }
 
@@ -104,7 +104,7 @@ namespace Metro_Alert.Tests
             Thread.Sleep(500);
             Assert.False(called);
 
-            Settings.Default.ApiAddress = "http://127.0.0.1:" + StandIn.FreePort();
+            Settings.Default["ApiAddress"] = "http://127.0.0.1:" + StandIn.FreePort();
             Assert.Empty(Threads(0));
         }
 
@@ -222,8 +222,8 @@ namespace Metro_Alert.Tests
         public void RequestsCarryTheProgramOnlyWithoutWeldelioAndGoThroughTheProxy()
         {
             int port = StandIn.FreePort();
-            Settings.Default.ApiAddress = "http://127.0.0.1:" + port;
-            Settings.Default.WeldelioApiAddress = "http://127.0.0.1:" + port;
+            Settings.Default["ApiAddress"] = "http://127.0.0.1:" + port;
+            Settings.Default["WeldelioApiAddress"] = "http://127.0.0.1:" + port;
             Assert.Equal("GET /messenger/index.php/metro/ping HTTP/1.1", StandIn.RequestLineOf(port, () => MAMessengerApiClient.Ping(c => { }, () => { })));
             Assert.Equal("GET /messenger/archive.php/metro/archive/4/7 HTTP/1.1", StandIn.RequestLineOf(port, () => MAMessengerApiClient.GetArchive("4", "7", c => { }, () => { })));
 
@@ -231,7 +231,7 @@ namespace Metro_Alert.Tests
             Assert.Equal("GET /messenger/index.php/ping HTTP/1.1", StandIn.RequestLineOf(port, () => MAMessengerApiClient.Ping(c => { }, () => { })));
 
             MetroAlert.IsWeldelio = false;
-            Settings.Default.ApiAddress = "http://messenger.invalid";
+            Settings.Default["ApiAddress"] = "http://messenger.invalid";
             MetroAlert.UseProxy = true;
             MetroAlert.ProxyDomain = "127.0.0.1";
             MetroAlert.ProxyPort = port;

@@ -23,8 +23,8 @@ namespace Metro_Alert.Tests
         /// <summary>Points the client at the stand-in with nobody signed in, as the program starts.</summary>
         public static void Use()
         {
-            Settings.Default.ApiAddress = Address;
-            Settings.Default.WeldelioApiAddress = Address;
+            Settings.Default["ApiAddress"] = Address;
+            Settings.Default["WeldelioApiAddress"] = Address;
             MetroAlert.IsWeldelio = false;
             MetroAlert.UseProxy = false;
             MetroAlert.UserId = -1;
@@ -75,7 +75,7 @@ namespace Metro_Alert.Tests
         {
             TaskCompletionSource<object> done = new TaskCompletionSource<object>();
             call(value => done.TrySetResult(value));
-            Assert.True(done.Task.Wait(10000), "the client called no delegate");
+            Assert.True(Ui.WaitFor(() => done.Task.IsCompleted), "the client called no delegate");
             return done.Task.Result;
         }
     }
