@@ -148,11 +148,8 @@ namespace MessengerServer
             NameValueCollection values = HttpUtility.ParseQueryString(form);
             string[] path = request.Url.AbsolutePath.Trim('/').Split('/');
 
-            for (int start = 2; start <= 3 && start < path.Length; start++)
+            for (int start = 2; path[0] == "messenger" && start <= 3 && start < path.Length; start++)
             {
-                if (path[0] != "messenger")
-                    break;
-
                 string[] segments = path.Skip(start).ToArray();
                 foreach (KeyValuePair<string, Handler> route in routes)
                 {
