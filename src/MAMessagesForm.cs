@@ -27,7 +27,7 @@ namespace Metro_Alert
                 MetroAlert.UserId = int.Parse(userId);
                 labelStatus.Text = "Signed in";
                 timerThreads.Start();
-                MAMessengerApiClient.GetThreads(GotThreads, () => { });
+                timerThreads_Tick(this, EventArgs.Empty);
             }));
         }
 
@@ -50,9 +50,10 @@ namespace Metro_Alert
                 foreach (Hashtable thread in threads)
                 {
                     listBoxThreads.Items.Add(string.Format("#{0} {1}", thread["id"], thread["message"]));
-                    if (!seenThreadIds.ContainsKey(thread["id"].ToString()))
+                    string id = thread["id"].ToString();
+                    if (!seenThreadIds.ContainsKey(id))
                     {
-                        seenThreadIds[thread["id"].ToString()] = true;
+                        seenThreadIds[id] = true;
                         newThread = true;
                     }
                 }

@@ -177,7 +177,7 @@ namespace MessengerServer
 
         private Reply CreateUser(string[] args, NameValueCollection form)
         {
-            if (users.Any(u => string.Equals((string)u["mail"], form["mail"], StringComparison.OrdinalIgnoreCase)))
+            if (UserByMail(form["mail"]) != null)
                 return new Reply(400, new Row { { "error", "user exists" } });
 
             Row user = new Row { { "id", nextId++ }, { "mail", form["mail"] } };
@@ -193,7 +193,7 @@ namespace MessengerServer
 
         private Reply Login(string[] args, NameValueCollection form)
         {
-            Row user = users.FirstOrDefault(u => string.Equals((string)u["mail"], form["mail"], StringComparison.OrdinalIgnoreCase));
+            Row user = UserByMail(form["mail"]);
             if (user == null || passwords[(long)user["id"]] != form["password"])
                 return new Reply(401, new Row { { "error", "wrong mail or password" } });
 
@@ -205,6 +205,11 @@ namespace MessengerServer
                 reply["organization"] = value;
 
             return new Reply(200, reply);
+        }
+
+        private Row UserByMail(string mail)
+        {
+            return users.FirstOrDefault(u => string.Equals((string)u["mail"], mail, StringComparison.OrdinalIgnoreCase));
         }
 
         private Reply StartTransfer(string[] args, NameValueCollection form)
