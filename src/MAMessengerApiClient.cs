@@ -132,8 +132,8 @@ namespace Metro_Alert
 
         /// <summary>
         /// The password is sent as a SHA-256 hash, never as plain text, and the mail address is
-        /// trimmed first. A 200 reply must carry "user_id". If it does not, or the body does not
-        /// decode to an object, the callback throws instead of calling either delegate.
+        /// trimmed first. A 200 reply that lacks "user_id", or whose body does not decode to an
+        /// object, goes to the failure delegate.
         /// </summary>
         public static void Login(string username, string password, LoggedIn d, Failure f)
         {
@@ -150,6 +150,11 @@ namespace Metro_Alert
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     Hashtable json = JSON.JsonDecode(response.Content) as Hashtable;
+                    if (json == null || json["user_id"] == null)
+                    {
+                        f();
+                        return;
+                    }
 
                     bool local = false;
                     if(json.ContainsKey("is_dispatch"))
@@ -229,7 +234,7 @@ namespace Metro_Alert
         }
 
         /// <summary>
-        /// The callback runs the success delegate whatever the response status is.
+        /// Only a 200 status counts as success.
         /// </summary>
         public static void ArchiveThread(string threadId, ArchivedThread d, Failure f)
         {
@@ -240,7 +245,14 @@ namespace Metro_Alert
 
             client.ExecuteAsync(request, response =>
             {
-                d();
+                if (response.StatusCode == HttpStatusCode.OK)
+                {
+                    d();
+                }
+                else
+                {
+                    f();
+                }
             });
         }
 
@@ -373,8 +385,7 @@ namespace Metro_Alert
         }
 
         /// <summary>
-        /// Success is reported whatever the HTTP status, so a rejected add looks the same as a good
-        /// one.
+        /// Only a 200 status counts as success.
         /// </summary>
         public static void AddUserToThread(string threadId, string userId, AddedUser d, Failure f)
         {
@@ -386,7 +397,14 @@ namespace Metro_Alert
 
             client.ExecuteAsync(request, response =>
             {
-                d();
+                if (response.StatusCode == HttpStatusCode.OK)
+                {
+                    d();
+                }
+                else
+                {
+                    f();
+                }
             });
         }
 
@@ -400,7 +418,14 @@ namespace Metro_Alert
 
             client.ExecuteAsync(request, response =>
             {
-                d();
+                if (response.StatusCode == HttpStatusCode.OK)
+                {
+                    d();
+                }
+                else
+                {
+                    f();
+                }
             });
         }
 
@@ -464,7 +489,7 @@ namespace Metro_Alert
         }
 
         /// <summary>
-        /// The delegate runs whatever the outcome of the request.
+        /// Only a 200 status counts as success.
         /// </summary>
         public static void SendMessageToThread(string threadId, string message, SentMessage d, Failure f)
         {
@@ -478,7 +503,14 @@ namespace Metro_Alert
             
             client.ExecuteAsync(request, response =>
             {
-                d();
+                if (response.StatusCode == HttpStatusCode.OK)
+                {
+                    d();
+                }
+                else
+                {
+                    f();
+                }
             });
         }
 

@@ -122,12 +122,15 @@ namespace Metro_Alert.Tests
         }
 
         [Fact]
-        public void SentMessageIsAddedToThread()
+        public void SentMessageIsAddedToThreadAndFailsWithoutServer()
         {
             string thread = StartThread(NewUser(), "First");
-            StandIn.Wait(done => MAMessengerApiClient.SendMessageToThread(thread, "Second", () => done(null), () => done(null)));
+            Assert.Equal("sent", StandIn.Wait(done => MAMessengerApiClient.SendMessageToThread(thread, "Second", () => done("sent"), () => done("failure"))));
 
             Assert.Equal(new[] { "First", "Second" }, Messages(thread).Cast<Hashtable>().Select(m => m["message"]).ToArray());
+
+            Settings.Default["ApiAddress"] = "http://127.0.0.1:" + StandIn.FreePort();
+            Assert.Equal("failure", StandIn.Wait(done => MAMessengerApiClient.SendMessageToThread(thread, "Third", () => done("sent"), () => done("failure"))));
         }
 
         [Fact]
