@@ -16,7 +16,7 @@ namespace Metro_Alert
         private void InitializeComponent()
         {
             this.panelProgramImage = new System.Windows.Forms.Panel();
-            this.label2 = new System.Windows.Forms.Label();
+            this.labelTitle = new System.Windows.Forms.Label();
             this.buttonViewMessages = new System.Windows.Forms.Button();
             this.labelOrganizationName = new System.Windows.Forms.Label();
             this.SuspendLayout();
@@ -29,16 +29,16 @@ namespace Metro_Alert
             this.panelProgramImage.Size = new System.Drawing.Size(128, 128);
             this.panelProgramImage.TabIndex = 0;
             // 
-            // label2
+            // labelTitle
             // 
-            this.label2.AutoSize = true;
-            this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 18F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label2.ForeColor = System.Drawing.Color.White;
-            this.label2.Location = new System.Drawing.Point(213, 24);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(235, 29);
-            this.label2.TabIndex = 3;
-            this.label2.Text = "New Alert Messages";
+            this.labelTitle.AutoSize = true;
+            this.labelTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 18F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelTitle.ForeColor = System.Drawing.Color.White;
+            this.labelTitle.Location = new System.Drawing.Point(213, 24);
+            this.labelTitle.Name = "labelTitle";
+            this.labelTitle.Size = new System.Drawing.Size(235, 29);
+            this.labelTitle.TabIndex = 3;
+            this.labelTitle.Text = "New Alert Messages";
             // 
             // buttonViewMessages
             // 
@@ -49,7 +49,7 @@ namespace Metro_Alert
             this.buttonViewMessages.TabIndex = 4;
             this.buttonViewMessages.Text = "View Messages";
             this.buttonViewMessages.UseVisualStyleBackColor = true;
-            this.buttonViewMessages.Click += new System.EventHandler(this.buttonViewMessages_Click_1);
+            this.buttonViewMessages.Click += new System.EventHandler(this.buttonViewMessages_Click);
             // 
             // labelOrganizationName
             // 
@@ -68,7 +68,7 @@ namespace Metro_Alert
             this.ClientSize = new System.Drawing.Size(527, 151);
             this.Controls.Add(this.labelOrganizationName);
             this.Controls.Add(this.buttonViewMessages);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.labelTitle);
             this.Controls.Add(this.panelProgramImage);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "MAMinimalAlertForm";
@@ -79,7 +79,7 @@ namespace Metro_Alert
         }
 
         private System.Windows.Forms.Panel panelProgramImage;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label labelTitle;
         private System.Windows.Forms.Button buttonViewMessages;
         private System.Windows.Forms.Label labelOrganizationName;
     }

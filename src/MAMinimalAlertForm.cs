@@ -66,7 +66,7 @@ namespace Metro_Alert
             }
         }
 
-        private void buttonViewMessages_Click_1(object sender, EventArgs e)
+        private void buttonViewMessages_Click(object sender, EventArgs e)
         {
             parent.Show();
             // The parent is restored from minimized as well as shown, so it comes back at normal
