@@ -6,12 +6,12 @@ using System.Windows.Forms;
 
 namespace Metro_Alert
 {
+    /// <summary>
+    /// A borderless, always-on-top popup that tells the user about new alerts without taking
+    /// focus away from the window in use.
+    /// </summary>
     public partial class MAMinimalAlertForm : Form
     {
-        /// <summary>
-        /// A borderless, always-on-top popup that tells the user about new alerts without taking
-        /// focus away from the window in use.
-        /// </summary>
         private MAMessagesForm parent;
 
         public MAMinimalAlertForm(MAMessagesForm _parent)
@@ -37,15 +37,15 @@ namespace Metro_Alert
                 this.BackColor = ColorTranslator.FromHtml("#ED2024");
 
                 var client = MetroAlert.ClientForInternalName(Settings.Default.program);
-                this.labelOrganizationName.Text = string.Format("{0}", client.OrganizationName);
+                this.labelOrganizationName.Text = client.OrganizationName;
             }
             
             // The popup is centred horizontally in the parent's working area and sits 32 px above
             // its bottom edge. For example, a working area 1920 wide at X 0 and a 527 px wide form
             // give x = 696. Both are measured from the working area's own edges, so the popup also
             // lands right on a monitor whose working area does not start at 0.
-            int x = (int)(((double)ScreenSize().Width - (double)Size.Width) / 2) + ScreenSize().X;
-            int y = (int)ScreenSize().Height - Size.Height - 32 + ScreenSize().Y;
+            int x = (ScreenSize().Width - Size.Width) / 2 + ScreenSize().X;
+            int y = ScreenSize().Height - Size.Height - 32 + ScreenSize().Y;
 
             this.StartPosition = FormStartPosition.Manual;
             this.Location = new Point(x, y);
