@@ -72,8 +72,7 @@ namespace Metro_Alert
         {
             if (MetroAlert.UseProxy)
             {
-                var proxy = new WebProxy(MetroAlert.ProxyDomain, MetroAlert.ProxyPort);
-                return proxy;
+                return new WebProxy(MetroAlert.ProxyDomain, MetroAlert.ProxyPort);
             }
 
             return null;
